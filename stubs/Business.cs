@@ -40,12 +40,8 @@ public class XEventArgs {
 /// read-only otherwise, and a hidden field when STATUS_CODE is HIDDEN.
 /// </summary>
 public class AComponent {
-  private string _Text = "";
   public string Name = "";
-  public virtual string Text {
-    get { return _Text; }
-    set { _Text = value ?? ""; }
-  }
+  public string Text = "";
   public string Caption = "";
   public string OnBlurEvents = "";
   public string STATUS_CODE = "";
@@ -73,8 +69,11 @@ public class AComponent {
         + (Editable ? "" : " readonly");
     }
   }
+  protected virtual string Value {
+    get { return Text; }
+  }
   public virtual string Html() {
-    string cValue = " value=\"" + HttpUtility.HtmlAttributeEncode(Text) + "\"";
+    string cValue = " value=\"" + HttpUtility.HtmlAttributeEncode(Value) + "\"";
     if (STATUS_CODE == "HIDDEN") return "<input type=\"hidden\" name=\"" + Name + "\"" + cValue + ">";
     return "<label>" + HttpUtility.HtmlEncode(Caption) + " <input type=\"" + InputType + "\"" + Attributes + cValue
       + (Length > 0 ? " size=\"" + Length + "\"" : "") + (Compulsory ? " required" : "") + "></label>";

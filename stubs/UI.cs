@@ -143,7 +143,7 @@ public class WebCaption : AComponent {
 }
 
 /// <summary>
-/// A select whose Text is the chosen value, the first option when none was chosen.
+/// A select whose Text is the posted value; it shows and posts the first option when none was.
 /// </summary>
 public class WebOption : AComponent {
   private List<KeyValuePair<string, string>> _Option = new List<KeyValuePair<string, string>>();
@@ -154,15 +154,14 @@ public class WebOption : AComponent {
   public void Add(string cValue, string cCaption) {
     _Option.Add(new KeyValuePair<string, string>(cValue, cCaption));
   }
-  public override string Text {
-    get { return base.Text == "" && _Option.Count > 0 ? _Option[0].Key : base.Text; }
-    set { base.Text = value; }
+  protected override string Value {
+    get { return Text == "" && _Option.Count > 0 ? _Option[0].Key : Text; }
   }
   public override string Html() {
     if (STATUS_CODE == "HIDDEN" || !Editable) return base.Html();
     return "<label>" + HttpUtility.HtmlEncode(Caption) + " <select" + Attributes + ">"
       + string.Concat(_Option.Select(o => "<option value=\"" + HttpUtility.HtmlAttributeEncode(o.Key) + "\""
-        + (o.Key == Text ? " selected" : "") + ">" + HttpUtility.HtmlEncode(o.Value) + "</option>")) + "</select></label>";
+        + (o.Key == Value ? " selected" : "") + ">" + HttpUtility.HtmlEncode(o.Value) + "</option>")) + "</select></label>";
   }
 }
 
@@ -367,7 +366,7 @@ public class Window {
     IEnumerable<AComponent> lObjects = _Forms.SelectMany(f => f.Objects)
       .Concat(_Lookups).Concat(_Lookups.Select(l => l.XWebOption));
     foreach (AComponent oObject in lObjects.Where(o => !(o is WebCaption))) {
-      oObject.Text = objHttpContext.Request[oObject.Name];
+      oObject.Text = objHttpContext.Request[oObject.Name] ?? "";
     }
   }
 

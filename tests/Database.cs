@@ -5,6 +5,8 @@ using Mono.Data.Sqlite;
 using Dot.StreamObject;
 using Ixlelin.UserPanel;
 #endregion
+// IXLELIN_DB names one database for the whole process: the tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 namespace Ixlelin.Tests {
 /// <summary>
 /// A fresh SQLite file made from the project's SQL files, named by IXLELIN_DB as the web start does.
