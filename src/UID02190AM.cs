@@ -347,6 +347,7 @@ namespace Ixlelin.UserPanel
                 _Entity.USECURITY_CODE4 = ANAYTBMEntity.ZSECURITY_CODE4;
                 _Entity.USECURITY_CODE5 = ANAYTBMEntity.ZSECURITY_CODE5;
                 _Entity.USECURITY_CODE6 = ANAYTBMEntity.ZSECURITY_CODE6;
+                _Entity.USECURITY_RIGHT = ANAYTBMEntity.ZSECURITY_RIGHT;
 
                 _Entity.DATA_STATUS_CODE = "Verified";
             }
@@ -409,6 +410,7 @@ namespace Ixlelin.UserPanel
             _Entity.USECURITY_CODE4 = ANAYTBMEntity.ZSECURITY_CODE4;
             _Entity.USECURITY_CODE5 = ANAYTBMEntity.ZSECURITY_CODE5;
             _Entity.USECURITY_CODE6 = ANAYTBMEntity.ZSECURITY_CODE6;
+            _Entity.USECURITY_RIGHT = ANAYTBMEntity.ZSECURITY_RIGHT;
 
             ANAYTBMEntity.ANAY_CLASS = _Entity.ANAY_CLASS;
             ANAYTBMEntity.ANAY_CODE = _Entity.ANAY_CODE;
@@ -481,6 +483,7 @@ namespace Ixlelin.UserPanel
                     _Entity.USECURITY_CODE4 = ANAYTBMEntity.ZSECURITY_CODE4;
                     _Entity.USECURITY_CODE5 = ANAYTBMEntity.ZSECURITY_CODE5;
                     _Entity.USECURITY_CODE6 = ANAYTBMEntity.ZSECURITY_CODE6;
+                    _Entity.USECURITY_RIGHT = ANAYTBMEntity.ZSECURITY_RIGHT;
 
                     _Entity.DATA_STATUS_CODE = "Verified";
                 }

@@ -72,7 +72,7 @@ public class UID02190AUI: BaseAction {
                     _XEventArgs.Data["LOOKUP_DATA"] = _UID02190AV.ZZLookup;
                     _XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "ANAY_CLASS";
                     _UID02190AV.ZZPanels["UID02190A", "lookup"] = _UID02190AV.ZZLookup;
-                    _UID02190AV.ZZPanels["UID02190A", "column"] = _UID02190AV.ZZLookup;
+                    _UID02190AV.ZZPanels["UID02190A", "column"] = _UID02190AV.ZZWebOption;
                 }
             } else if (cDefined_Code == "PICKUP") {
                 // ZZEventOpts must have the PK_DATA layout: Base64 "name=value" pairs joined by

@@ -87,6 +87,7 @@ public class UID02190AMTests {
       Assert.Equal("Warehouse project", oEntity.ANAY_NAME01);
       Assert.Equal("2026-01-05 09:00:00", oEntity.UZADD_DATE);
       Assert.Equal("HQ", oEntity.USECURITY_CODE1);
+      Assert.Equal(90, oEntity.USECURITY_RIGHT);
       Assert.Equal("Verified", oEntity.DATA_STATUS_CODE);
     }
   }

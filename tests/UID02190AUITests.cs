@@ -51,6 +51,18 @@ public class UID02190AUITests {
   }
 
   [Fact]
+  public void Lookup_WithoutAColumn_SearchesTheClass_AndTheTabBringsItBack() {
+    using (new Database()) {
+      Browser oBrowser = new Browser();
+      oBrowser.Open("ZZLiveBlock=DEMO&IsPostBack=YES&Txt_Quick_Data=B&ZZEventArgs=RETRIEVE%3bLOOKUP&ZZEventStatus=VIEW");
+      Assert.Equal("B", oBrowser.Field("Txt_ANAYTBM_ANAY_CLASS"));
+      oBrowser.Click("UID02190A");
+      Assert.Equal("B", oBrowser.Field("Txt_Quick_Data"));
+      Assert.Equal("B", oBrowser.Field("Txt_ANAYTBM_ANAY_CLASS"));
+    }
+  }
+
+  [Fact]
   public void Lookup_ByOneColumn_WhenAnyColumnIsOff() {
     using (Database oDb = new Database()) {
       oDb.Execute("UPDATE ZZSETTING SET SETTING_VALUE = 'NO' WHERE SETTING_CODE = 'ZZLOOKUP_ANY_COLUMN'");
