@@ -126,7 +126,6 @@ public class WebFloatBox : AComponent {
 }
 
 public class WebCheckBox : AComponent {
-  public WebCheckBox() { InputType = "checkbox"; }
   public override string Html() {
     return "<label>" + HttpUtility.HtmlEncode(Caption) + " <input type=\"checkbox\"" + Attributes + " value=\"YES\""
       + (Text == "YES" ? " checked" : "") + "></label>";
