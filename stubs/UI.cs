@@ -289,7 +289,13 @@ public class WebCellsPanel : AComponent {
     _Wxf.XDeclareStart();
     foreach (AttributeMapping oMapping in oZZQLite.AttributeMappings) _Wxf.XDeclare(oMapping);
     _Wxf.XDeclareFinal();
-    for (int i = 0; !qrInput.EOF; i++, qrInput.MoveNext()) {
+    // The list shows no row to a user without the screen's ACCESS right, as UID02190AM refuses them.
+    XLiveManagement oLive = XLiveManagement.getInstance();
+    oLive.DbName = Trans.DbName;
+    ZZDocsPermission oDocsPermission = new ZZDocsPermission();
+    oDocsPermission.Trans = Trans;
+    bool bAccess = oDocsPermission.AccessRight(UID_CODE, oLive[_ZZLiveBlock].getValue("LOGON_ID"), "ACCESS");
+    for (int i = 0; bAccess && !qrInput.EOF; i++, qrInput.MoveNext()) {
       if (i < (_Page - 1) * PageSize) continue;
       if (i >= _Page * PageSize) {
         _More = true;

@@ -166,5 +166,14 @@ public class UID02190AUITests {
       Assert.Contains("UID02190A: NotAddnewRight", oBrowser.Click("Save new", 0, "Txt_ANAYTBM_ANAY_CODE=Z1"));
     }
   }
+
+  [Fact]
+  public void SessionWithoutAccess_GetsNotAccessRight_OverAnEmptyList() {
+    using (new Database()) {
+      Browser oBrowser = new Browser();
+      Assert.Contains("UID02190A: NotAccessRight", oBrowser.Open(""));
+      Assert.Equal(0, oBrowser.Rows);
+    }
+  }
 }
 }
