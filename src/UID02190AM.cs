@@ -110,7 +110,7 @@ namespace Ixlelin.UserPanel
             QueryRows qrInput = new QueryRows(Trans);
 
             qrInput.CommandText = oZZQLite.SQLStatement;
-            qrInput.Top = 10;
+            qrInput.Top = oZZSQLStatement.Restrict;
 
             qrInput.Open();
 
@@ -432,11 +432,11 @@ namespace Ixlelin.UserPanel
 
             _Entity.ATVT_CODE = "UPDATE";
 
-            if (_Entity.ANAY_CLASS == "")
+            if (_Entity.ANAY_CLASS.Trim() == "")
             {
                 _Entity.Exceptions.Add(new LogisticException("ANAY_CLASS", "DataMiss", ""));
             }
-            if (_Entity.ANAY_CODE == "")
+            if (_Entity.ANAY_CODE.Trim() == "")
             {
                 _Entity.Exceptions.Add(new LogisticException("ANAY_CODE", "DataMiss", ""));
             }
@@ -509,12 +509,12 @@ namespace Ixlelin.UserPanel
 
             _Entity.ATVT_CODE = "DELETE";
 
-            if (_Entity.ANAY_CLASS == "")
+            if (_Entity.ANAY_CLASS.Trim() == "")
             {
                 _Entity.Exceptions.Add(new LogisticException("ANAY_CLASS", "DataMiss", ""));
                 return _Entity;
             }
-            if (_Entity.ANAY_CODE == "")
+            if (_Entity.ANAY_CODE.Trim() == "")
             {
                 _Entity.Exceptions.Add(new LogisticException("ANAY_CODE", "DataMiss", ""));
                 return _Entity;

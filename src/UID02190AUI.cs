@@ -231,6 +231,7 @@ public class UID02190AUI: BaseAction {
         }
       } catch ( Exception xe ) {
         ZZTrace.Error(ZFILE_NAME, xe);
+        _UID02190AV.Exceptions.Add(new LogisticException("UID02190A", xe.Message, ""));
         try {
           Trans.RollBack(); 
         } catch ( Exception) {}

@@ -144,12 +144,14 @@ public class UID02190AMTests {
   [Fact]
   public void Search_FiltersTheListQuery_AndKeysEachRow() {
     using (Database oDb = new Database()) {
+      oDb.Execute("WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i + 1 FROM n WHERE i < 12)"
+        + " INSERT INTO ANAYTBM (ANAY_CLASS, ANAY_CODE, ANAY_NAME01, ZSECURITY_CODE1) SELECT 'F', 'F' || i, 'Forwarding', 'HQ' FROM n");
       XEventArgs oArgs = new XEventArgs();
       oArgs.Top = 20;
       oArgs.Data["T1"] = "ANAYTBM.ANAY_NAME01";
       oArgs.Data["V1"] = "o";
       DataTable oTable = oDb.Model("ADMIN").Search(oArgs, new UID02190AE()).Wxf.Table;
-      Assert.Equal(new[] { "B", "C" }, oTable.Rows.Cast<DataRow>().Select(r => (string)r["ANAY_CLASS"]));
+      Assert.Equal(new[] { "B", "C" }.Concat(Enumerable.Repeat("F", 12)), oTable.Rows.Cast<DataRow>().Select(r => (string)r["ANAY_CLASS"]));
       Assert.Equal(Entity("C", "NORTH").PK_DATA, oTable.Rows[1]["PK_DATA"]);
     }
   }

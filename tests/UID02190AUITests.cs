@@ -106,8 +106,8 @@ public class UID02190AUITests {
   }
 
   [Fact]
-  public void EditThenSave_ShowsTheNewNameWithTheChange() {
-    using (new Database()) {
+  public void EditThenSave_ShowsTheNewNameWithTheChange_OrTheDatabasesRefusal() {
+    using (Database oDb = new Database()) {
       Browser oBrowser = new Browser();
       oBrowser.Open("ZZLiveBlock=DEMO");
       oBrowser.Click("Edit");
@@ -116,6 +116,9 @@ public class UID02190AUITests {
       oBrowser.Click("Save", 0, "Txt_ANAYTBM_ANAY_NAME01=Sales and marketing");
       Assert.Equal("Sales and marketing", oBrowser.Field("Txt_ANAYTBM_ANAY_NAME01"));
       Assert.Contains("<span id=\"Txt_ANAYTBM_UZCHG_USER\">ADMIN</span>", oBrowser.Html);
+      oDb.Execute("CREATE TRIGGER ANAYTBM_LOCKED BEFORE UPDATE ON ANAYTBM BEGIN SELECT RAISE(ABORT, 'ANAYTBM is locked'); END");
+      oBrowser.Click("Edit");
+      Assert.Contains("ANAYTBM is locked", oBrowser.Click("Save", 0, "Txt_ANAYTBM_ANAY_NAME01=Sales"));
     }
   }
 
