@@ -42,7 +42,7 @@ public class UID02190AUI: BaseAction {
    	  _XEventArgs.UDEF_CODE = cDefined_Code;
       UID02190AE oUID02190AE = _UID02190AV.Entity;
       string cOptions;
-      Spliter oSpq;
+      Spliter oSpliter;
       if (cDefined_Code == "LOOKUP") {
                 // An empty option searches ANAY_CLASS only. ZZLOOKUP_ANY_COLUMN searches the three
                 // listed columns. Any other value is used as the column name itself.
@@ -77,13 +77,13 @@ public class UID02190AUI: BaseAction {
             } else if (cDefined_Code == "PICKUP") {
                 // ZZEventOpts must have the PK_DATA layout: Base64 "name=value" pairs joined by
                 // '|'. Both separators and the decoding must match that property.
-                oSpq = new Spliter(_UID02190AV.ZZEventOpts);
-                oSpq.Separator = '|';
-                oSpq.Separatorb = '=';
-                oSpq.DecodeBase64 = true;
-                oSpq.Split();
-                oUID02190AE.ANAY_CLASS = oSpq["ANAY_CLASS"];
-                oUID02190AE.ANAY_CODE = oSpq["ANAY_CODE"];
+                oSpliter = new Spliter(_UID02190AV.ZZEventOpts);
+                oSpliter.Separator = '|';
+                oSpliter.Separatorb = '=';
+                oSpliter.DecodeBase64 = true;
+                oSpliter.Split();
+                oUID02190AE.ANAY_CLASS = oSpliter["ANAY_CLASS"];
+                oUID02190AE.ANAY_CODE = oSpliter["ANAY_CODE"];
             } else if (cDefined_Code == "ACTIVETAB") {
                 // Restores the lookup state saved by the LOOKUP branch, together with the stage
                 // and view status kept for this panel.
@@ -246,7 +246,6 @@ public class UID02190AUI: BaseAction {
       // The view must be initialised first, because the database name, event arguments, status and
       // logon id are read from it.
       _UID02190AV.OnInit(objHttpContext);
-      DbName = _UID02190AV.DbName;
       DbName = _UID02190AV.DbName;
       ZZEventArgs = _UID02190AV.ZZEventArgs;
       ZZVIEW_STATUS_CODE = _UID02190AV.ZZVIEW_STATUS_CODE;
