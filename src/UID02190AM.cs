@@ -549,7 +549,7 @@ namespace Ixlelin.UserPanel
             return _Entity;
         }
         #region UserDefine
-        public UID02190AE UserDefine(XEventArgs cMethod, UID02190AE _Entity)
+        public UID02190AE UserDefine(XEventArgs objEventArgs, UID02190AE _Entity)
         {
             return _Entity;
         }

@@ -197,13 +197,13 @@ namespace Ixlelin.UserPanel
             // from loaded captions.
             _Captions.DbName = DbName;
             _DocsPermission.Trans = Trans;
-            Ixlelin.Framework.UI.dbTab dfx = new dbTab();
-            dfx.UID_CODE = UID_CODE;
-            dfx.Trans = Trans;
-            dfx.Create();
+            Ixlelin.Framework.UI.dbTab objdbTab = new dbTab();
+            objdbTab.UID_CODE = UID_CODE;
+            objdbTab.Trans = Trans;
+            objdbTab.Create();
             // The panels built by dbTab replace the instance made in the field initialiser. They
             // must be assigned before AddPanels, or the window would hold the discarded one.
-            objWebPanels = dfx.Panels;
+            objWebPanels = objdbTab.Panels;
             oWindow.AddPanels(objWebPanels);
             oWindow.Trans = Trans;
             oWindow.ZZLiveBlock = ZZLiveBlock;
@@ -488,25 +488,25 @@ oXForm.AddObject(objANAYTBM_ANAY_NAME01);
             dtbr.Process();
             objWebBTNS = dtbr.XWebBTNS;
 
-            ZZBTNS ffn = new ZZBTNS();
-            ffn.BTNS_CODE = "UID02190A_FUNS;Basic_VFS";
-            ffn.UID_CODE = UID_CODE;
-            ffn.BTN_CLASS_CODE = "FUNS";
-            ffn.Trans = Trans;
-            ffn.DATA_STATUS_CODE = _UID02190AEntity.DATA_STATUS_CODE;
-            ffn.Process();
-            if (ffn.BTNS != null)
+            ZZBTNS objFunsBTNS = new ZZBTNS();
+            objFunsBTNS.BTNS_CODE = "UID02190A_FUNS;Basic_VFS";
+            objFunsBTNS.UID_CODE = UID_CODE;
+            objFunsBTNS.BTN_CLASS_CODE = "FUNS";
+            objFunsBTNS.Trans = Trans;
+            objFunsBTNS.DATA_STATUS_CODE = _UID02190AEntity.DATA_STATUS_CODE;
+            objFunsBTNS.Process();
+            if (objFunsBTNS.BTNS != null)
             {
             }
-            ZZBTNS advp = new ZZBTNS();
-            advp.BTNS_CODE = "ADVANCE;UID02190A";
-            advp.UID_CODE = UID_CODE;
-            advp.BTN_CLASS_CODE = "PRINT";
-            advp.VIEW_STAGEU_CODE = ZZVIEW_STAGEU_CODE;
-            advp.Trans = Trans;
-            advp.DATA_STATUS_CODE = _UID02190AEntity.DATA_STATUS_CODE;
-            advp.Process();
-            if (advp.BTNS != null)
+            ZZBTNS objAdvanceBTNS = new ZZBTNS();
+            objAdvanceBTNS.BTNS_CODE = "ADVANCE;UID02190A";
+            objAdvanceBTNS.UID_CODE = UID_CODE;
+            objAdvanceBTNS.BTN_CLASS_CODE = "PRINT";
+            objAdvanceBTNS.VIEW_STAGEU_CODE = ZZVIEW_STAGEU_CODE;
+            objAdvanceBTNS.Trans = Trans;
+            objAdvanceBTNS.DATA_STATUS_CODE = _UID02190AEntity.DATA_STATUS_CODE;
+            objAdvanceBTNS.Process();
+            if (objAdvanceBTNS.BTNS != null)
             {
             }
             oWindow.AddToolBar(objWebBTNS);
